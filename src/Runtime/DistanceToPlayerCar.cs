@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class DistanceToPlayerCar : MonoBehaviour
+{
+    [HideInInspector] public float carDistance = 50000f;
+    [HideInInspector, SerializeField] AudienceLookAtCar lookAtCarScript;
+    [HideInInspector, SerializeField] bool areEnabled;
+
+    void Start()
+    {
+        InvokeRepeating(nameof(DistanceTo_PlayerCar), Random.Range(0.15f, 0.35f), Random.Range(0.08f, 0.25f));
+    }
+
+    void UpdateMethod()
+    {
+        if (!PlayerCarTransform.PlayerCarTransf)
+        {
+            return;
+        }
+
+        if (carDistance < 40000f && !areEnabled)
+        {
+            lookAtCarScript.enabled = true;
+            areEnabled = true;
+            return;
+        }
+
+        if (carDistance > 40000f && areEnabled)
+        {
+            lookAtCarScript.enabled = false;
+            areEnabled = false;
+        }
+    }
+
+    void DistanceTo_PlayerCar()
+    {
+        if (!PlayerCarTransform.PlayerCarTransf)
+        {
+            return;
+        }
+
+        carDistance = (PlayerCarTransform.PlayerCarTransf.position - transform.position).sqrMagnitude;
+    }
+}

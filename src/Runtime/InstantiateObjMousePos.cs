@@ -1,0 +1,8 @@
+using UnityEngine;
+
+#if UNITY_EDITOR
+[ExecuteInEditMode]
+#endif
+public class InstantiateObjMousePos : MonoBehaviour
+{
+}

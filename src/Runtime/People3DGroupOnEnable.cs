@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class People3DGroupOnEnable : MonoBehaviour
+{
+    void OnEnable()
+    {
+        
+    }
+}
