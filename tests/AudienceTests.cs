@@ -1,0 +1,107 @@
+using UnityEngine;
+using Xunit;
+
+// The stand-in's scene is shared: one test at a time, each from an empty scene.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class AudienceTests
+{
+    readonly MainCameraScript camera;
+
+    public AudienceTests()
+    {
+        Scene.Clear();
+        camera = new GameObject("Main Camera").AddComponent<MainCameraScript>();
+        new GameObject("Player Car Finder").AddComponent<PlayerCarTransform>();
+    }
+
+    static void Run(float seconds)
+    {
+        for (float end = Time.time + seconds - 0.001f; Time.time < end;) Scene.Step();
+    }
+
+    static GameObject Place(GameObject o, float x, float z)
+    {
+        o.transform.position = new Vector3(x, 0f, z);
+        return o;
+    }
+
+    static GameObject Car(float x, float z) => Place(new GameObject("Car") { tag = "Player" }, x, z);
+
+    static bool Faces(GameObject o, Vector3 target)
+    {
+        var p = o.transform.position;
+        var forward = o.transform.rotation * Vector3.forward;
+        var toTarget = (new Vector3(target.x, p.y, target.z) - p).normalized;
+        return forward.x * toTarget.x + forward.z * toTarget.z > 0.99f;
+    }
+
+    [Fact]
+    public void PlayerCarTransformFindsTheCameraAndTheCarAndANewCarOnceTheFirstIsDestroyed()
+    {
+        Assert.Same(camera, PlayerCarTransform.MainCameraScript);
+        var car = Car(0f, 0f);
+        Run(0.5f);
+        Assert.Same(car.transform, PlayerCarTransform.PlayerCarTransf);
+
+        Object.Destroy(car);
+        var next = Car(10f, 0f);
+        Run(1.5f);
+        Assert.Same(next.transform, PlayerCarTransform.PlayerCarTransf);
+    }
+
+    [Fact]
+    public void AudienceLookAtCarTurnsTheSpectatorToFaceTheCar()
+    {
+        var car = Car(100f, 0f);
+        var fan = Place(new GameObject("Fan"), 0f, 50f);
+        fan.AddComponent<AudienceLookAtCar>();
+        Run(2f);
+        Assert.True(Faces(fan, car.transform.position));
+    }
+
+    [Fact]
+    public void Lod3SpectatorTurnsToTheCameraWhileNearItAndSwitchesOffFarFromIt()
+    {
+        var fan = Place(new GameObject("Lod3 Fan"), 0f, 100f);
+        var look = fan.AddComponent<Lod3AudienceLookAtCar>();
+        look.enabled = false;
+        fan.AddComponent<Lod3DistanceToPlayerCar>().playerCarCamera = camera.transform;
+        Place(camera.gameObject, 150f, 0f);
+        Run(4f);
+        Assert.True(look.enabled);
+        Assert.True(Faces(fan, camera.transform.position));
+
+        Place(camera.gameObject, 400f, 0f);
+        Run(3f);
+        Assert.False(look.enabled);
+    }
+
+    [Fact]
+    public void GroupDistanceToPlayerCarShowsTheGroupNearTheCarAndHidesItFarFromIt()
+    {
+        var objects = new[] { new GameObject("People Group"), new GameObject("Fan 1"), new GameObject("Fan 2") };
+        foreach (var o in objects) o.SetActive(false);
+        var centre = new GameObject("Group Centre").AddComponent<GroupDistanceToPlayerCar>();
+        centre.peopleGroup = objects[0];
+        centre.peopleGroupChildren = new() { objects[1], objects[2] };
+        var car = Car(100f, 0f);
+        Run(1f);
+        Assert.All(objects, o => Assert.True(o.activeInHierarchy));
+
+        Place(car, 300f, 0f);
+        Run(1f);
+        Assert.All(objects, o => Assert.False(o.activeInHierarchy));
+    }
+
+    [Fact]
+    public void DisableAnimatorSwitchesTheAnimatorAndItselfOffWithinThreeSeconds()
+    {
+        var flag = new GameObject("Flag");
+        var animator = flag.AddComponent<Animator>();
+        var disable = flag.AddComponent<DisableAnimator>();
+        Run(3f);
+        Assert.False(animator.enabled);
+        Assert.False(disable.enabled);
+    }
+}
