@@ -61,6 +61,27 @@ public class AudienceTests
     }
 
     [Fact]
+    public void DistanceToPlayerCarSwitchesTheLookAtOnWithin200UnitsAndOffBeyond()
+    {
+        var car = Car(150f, 50f);
+        var fan = new GameObject("Fan");
+        var look = fan.AddComponent<AudienceLookAtCar>();
+        look.enabled = false;
+        fan.AddComponent<DistanceToPlayerCar>();
+        Run(2f);
+        Assert.True(look.enabled);
+        Assert.True(Faces(fan, car.transform.position));
+
+        Place(car, 250f, -50f);
+        Run(2f);
+        Assert.False(look.enabled);
+        var rotation = fan.transform.rotation;
+        Place(car, 0f, -250f);
+        Run(1f);
+        Assert.Equal(rotation, fan.transform.rotation);
+    }
+
+    [Fact]
     public void Lod3SpectatorTurnsToTheCameraWhileNearItAndSwitchesOffFarFromIt()
     {
         var fan = Place(new GameObject("Lod3 Fan"), 0f, 100f);

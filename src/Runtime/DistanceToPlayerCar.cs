@@ -8,7 +8,10 @@ public class DistanceToPlayerCar : MonoBehaviour
 
     void Start()
     {
+        lookAtCarScript = GetComponent<AudienceLookAtCar>();
         InvokeRepeating(nameof(DistanceTo_PlayerCar), Random.Range(0.15f, 0.35f), Random.Range(0.08f, 0.25f));
+
+        InvokeRepeating(nameof(UpdateMethod), Random.Range(0.15f, 0.85f), Random.Range(0.25f, 0.65f));
     }
 
     void UpdateMethod()
