@@ -116,6 +116,30 @@ public class AudienceTests
     }
 
     [Fact]
+    public void AnimatorsAnimationStateIdlesOnceShownAndCheersWhileTheCarIsWithin44Units()
+    {
+        var car = Car(300f, 0f);
+        var fan = new GameObject("Fan");
+        fan.SetActive(false);
+        var animator = fan.AddComponent<Animator>();
+        fan.AddComponent<AnimatorsAnimationState>().animator = animator;
+        fan.SetActive(true);
+        Assert.Equal("Base Layer.Idle", animator.state);
+        Run(1f);
+        Assert.False(animator.enabled);
+        Assert.Equal(AnimatorCullingMode.CullCompletely, animator.cullingMode);
+
+        Place(car, 20f, 0f);
+        Run(4f);
+        Assert.True(animator.enabled);
+        Assert.Contains(animator.state, new[] { "Applause2", "Celebration", "Celebration2", "Celebration3" });
+
+        Place(car, 300f, 0f);
+        Run(1f);
+        Assert.False(animator.enabled);
+    }
+
+    [Fact]
     public void DisableAnimatorSwitchesTheAnimatorAndItselfOffWithinThreeSeconds()
     {
         var flag = new GameObject("Flag");

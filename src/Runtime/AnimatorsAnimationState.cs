@@ -29,6 +29,9 @@ public class AnimatorsAnimationState : MonoBehaviour
         Invoke(nameof(StopInitialTempAnimation), Random.Range(0.32f, 0.46f));
         Invoke(nameof(DisableThisAnimator), Random.Range(0.56f, 0.67f));
         Invoke(nameof(AnimatorCullCompletely), Random.Range(0.58f, 0.82f));
+
+        InvokeRepeating(nameof(DistanceToPlayerCar), Random.Range(0.97f, 1.17f), Random.Range(0.08f, 0.25f));
+        InvokeRepeating(nameof(UpdateMethod), Random.Range(0.97f, 1.17f), Random.Range(0.025f, 0.065f));
     }
 
 
