@@ -140,6 +140,27 @@ public class AudienceTests
     }
 
     [Fact]
+    public void WithoutACarNothingIsShownTurnedOrCheering()
+    {
+        var group = new GameObject("People Group");
+        group.SetActive(false);
+        var centre = new GameObject("Group Centre").AddComponent<GroupDistanceToPlayerCar>();
+        centre.peopleGroup = group;
+        var fan = new GameObject("Fan");
+        fan.SetActive(false);
+        var animator = fan.AddComponent<Animator>();
+        fan.AddComponent<AnimatorsAnimationState>().animator = animator;
+        fan.AddComponent<AudienceLookAtCar>();
+        fan.AddComponent<DistanceToPlayerCar>();
+        fan.SetActive(true);
+        var rotation = fan.transform.rotation;
+        Run(3f);
+        Assert.False(group.activeInHierarchy);
+        Assert.Equal(rotation, fan.transform.rotation);
+        Assert.False(animator.enabled);
+    }
+
+    [Fact]
     public void DisableAnimatorSwitchesTheAnimatorAndItselfOffWithinThreeSeconds()
     {
         var flag = new GameObject("Flag");
