@@ -49,7 +49,7 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public bool activeInHierarchy => active && !destroyed;
+        public bool activeInHierarchy => active;
 
         public T AddComponent<T>() where T : Component, new()
         {
