@@ -16,7 +16,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
         public static T FindObjectOfType<T>() where T : Object =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            GameObject.ActiveComponents.OfType<T>().FirstOrDefault();
 
         public static void Destroy(Object o)
         {
@@ -50,6 +50,8 @@ namespace UnityEngine
         }
 
         public bool activeInHierarchy => active;
+
+        internal static IEnumerable<Component> ActiveComponents => all.Where(g => g.active).SelectMany(g => g.components);
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -151,7 +153,7 @@ namespace UnityEngine
 
         public static void Step()
         {
-            var behaviours = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>();
+            var behaviours = GameObject.ActiveComponents.OfType<Behaviour>();
             foreach (var b in behaviours.Where(b => b.enabled && !b.started).ToList())
             {
                 b.started = true;
