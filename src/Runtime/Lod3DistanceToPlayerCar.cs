@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Lod3DistanceToPlayerCar : MonoBehaviour
 {
-    [HideInInspector, SerializeField] public float cameraDistance = 100000f;
+    [HideInInspector] public float cameraDistance = 100000f;
     public Transform playerCarCamera;
 
     [HideInInspector, SerializeField] Lod3AudienceLookAtCar lookAtCarScript;
